@@ -88,6 +88,16 @@ public class FreeCashPanel : MonoBehaviour {
     }
     public void VideoRewards()
     {
+        if (IntegrationManager.Instance)
+        {
+            IntegrationManager.Instance.ShowRewardedVideo(() =>
+            {
+                Constants.SetTotalCash(videoReward);
+
+                if (FindObjectOfType<UIController>() != null)
+                    FindObjectOfType<UIController>().UpdateTotalCashUI();
+            });
+        }
     }
     /// <summary>
     /// Either reward type credits TimerReward through Constants.SetTotalCash.

@@ -214,6 +214,8 @@ public class LevelSelection : MonoBehaviour {
 
         int counter = GetTotalUnlockLevels();
         UIController.SelectedLevel = val;
+        LevelObjectiveDescription(val);
+        playBtn.SetActive(true);
         if (soundController != null)
         {
             soundController.ButtonSoundPlay();
@@ -222,6 +224,11 @@ public class LevelSelection : MonoBehaviour {
 
     public void PlayBtnClicked()
     {
+        if (soundController != null)
+        {
+            soundController.ButtonSoundPlay();
+        }
+        uiController.VehicalSelection.SetActive(true);
     }
     public void BackBtnClicked()
     {

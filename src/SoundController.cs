@@ -45,17 +45,34 @@ public class SoundController : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Plays the greeting at index, or a random one for -1.
+	/// </summary>
 	public void GreetingSound(int index = -1)
 	{
+		if(Constants.isSoundOn() == true)
+		{
+			if(index == -1)
+			{
+				index = Random.Range(0, GreetingSoundsList.Length);
+			}
+			this.GetComponent<AudioSource>().PlayOneShot(GreetingSoundsList[index],1f);
+		}
 	}
 	public void CrashSound()
 	{
-		
+		if(Constants.isSoundOn() == true)
+		{
+			this.GetComponent<AudioSource>().PlayOneShot(CrashSoundsList[Random.Range(0, CrashSoundsList.Length)],1f);
+		}
 	}
 
 	public void TrafficSound()
 	{
-
+		if(Constants.isSoundOn() == true)
+		{
+			this.GetComponent<AudioSource>().PlayOneShot(TrafficSoundsList[Random.Range(0, TrafficSoundsList.Length)],1f);
+		}
 	}
 	
 	public void MenuMusicPlay()

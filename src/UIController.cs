@@ -114,6 +114,7 @@ public class UIController : MonoBehaviour {
     /// <param name="val"></param>
     public void PressedMissionMode(int val)
     {
+        SelectedMissionMode = val;
         levelSelection.CheckToUpdateLevelsUnlock();
      
         if (soundController != null)

@@ -76,7 +76,7 @@ public class levelJetSkiSimulator : MonoBehaviour {
             SoundController.instance.GreetingSound(4);
         }
         TimeManage.instance.StopTime();
-        if (Constants.gameMode == Constants.GameMode.Story)
+        if (Constants.gameMode == Constants.GameMode.Career)
         {
             ui_manager.DelayPopUpShow("LevelComplete", 0f);
             // Sets timeScale back to 1 so the popup and its animations run even if the game was

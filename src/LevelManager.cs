@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LevelManager1 : MonoBehaviour
+public class LevelManager : MonoBehaviour
 {
 	
 	public GameObject FreeMode;
@@ -32,6 +32,7 @@ public class LevelManager1 : MonoBehaviour
 	void Awake () 
 	{
 		CarEnable();
+		CarColorChange();
 		
 		if(Constants.gameMode==Constants.GameMode.Career)
 		{

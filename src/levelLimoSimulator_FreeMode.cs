@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// A free mode mission, on its mission object beside its ParticleSystem and makeMapObject.
+/// </summary>
+public class levelLimoSimulator_FreeMode : MonoBehaviour
+{
+    public Transform destination;
+    public float TimeTocomplete = 60;
+    public int reward = 50;
+    public float reachDistance = 5f;
+
+    /// <summary>
+    /// The player driving in while no mission runs is offered this one.
+    /// </summary>
+    void OnTriggerEnter(Collider coll)
+    {
+        if (coll.gameObject.tag.Equals("Player") && FreeModeLevelSelection.instance.currentLevel == null)
+        {
+            FindObjectOfType<PlayerController>().DisablePlayerControls();
+            FreeModeLevelSelection.instance.DisplayFreeModeSelection(this, false);
+        }
+    }
+
+    void Update()
+    {
+        if (FreeModeLevelSelection.instance.currentLevel == this)
+        {
+            if (Vector3.Distance(FindObjectOfType<PlayerController>().transform.position, destination.position) <= reachDistance)
+            {
+                FreeModeLevelSelection.instance.MissionComplete();
+            }
+        }
+    }
+}
