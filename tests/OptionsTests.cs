@@ -1,7 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Scene;
+using static Scenes;
+using static TestScene;
 
 public class OptionsTests
 {
@@ -9,7 +10,7 @@ public class OptionsTests
     public void MusicSoundAndControlsFollowTheOptions()
     {
         Fresh();
-        var audio = Sound().GetComponent<AudioSource>();
+        var audio = SoundController.instance.GetComponent<AudioSource>();
         var root = Go("Options");
         var options = root.AddComponent<OptionsUIController>();
         Sprite on = new Sprite(), off = new Sprite(), checkOn = new Sprite(), checkOff = new Sprite();
