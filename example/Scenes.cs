@@ -241,7 +241,12 @@ public static class Scenes
             level(jetSki);
             return levelObject;
         });
-        levelManager.CarInitPos = Many(3, i => Go("CarInitPos" + (i + 1), root).transform);
+        levelManager.CarInitPos = Many(3, i =>
+        {
+            var start = Go("CarInitPos" + (i + 1), root).transform;
+            start.position = new Vector3(0f, 0f, 100f * (i + 1));
+            return start;
+        });
         levelManager.CarColorList = new[] { Color.white, Color.red, Color.green, new Color(0f, 0f, 1f), new Color(1f, 1f, 0f) };
         levelManager.skyList = Many(3, i => new Material());
         levelManager.lightColorList = new[] { Color.white, new Color(0.2f, 0.2f, 0.4f), new Color(0.5f, 0.5f, 0.5f) };
