@@ -343,6 +343,7 @@ public static class Scenes
         var hud = Go("RaceCanvas");
         var raceUI = hud.AddComponent<RaceUIController>();
         raceUI.mainCanvas = hud.AddComponent<CanvasGroup>();
+        raceUI.mainCanvas.interactable = raceUI.mainCanvas.blocksRaycasts = false;
         raceUI.startTimer = Add<Text>("StartTimer", hud);
         raceUI.cashRewardTxt = Add<Text>("CashReward", hud);
         raceUI.playerPositionTxt = Add<Text>("Position", hud);
