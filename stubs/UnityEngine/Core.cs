@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         /// <summary>Scaled by timeScale.</summary>
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)now; } }
     }
 
     public static class Application
@@ -50,8 +49,6 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>The maximum is excluded; with max at or below min, min is returned.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        /// <summary>The maximum is included.</summary>
-        public static float Range(float min, float max) { return min + (max - min) * (rng.Next(0, (1 << 24) + 1) / (float)(1 << 24)); }
     }
 
     public static class Debug
@@ -108,7 +105,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

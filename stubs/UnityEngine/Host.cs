@@ -106,8 +106,7 @@ namespace UnityEngine
             if (method == null) return false;
             try
             {
-                object result = method.Invoke(mb, method.GetParameters().Length == 0 ? null : new[] { args.Length > 0 ? args[0] : null });
-                if (result is IEnumerator routine) StartCoroutine(mb, routine);
+                method.Invoke(mb, method.GetParameters().Length == 0 ? null : new[] { args.Length > 0 ? args[0] : null });
             }
             catch (TargetInvocationException e)
             {

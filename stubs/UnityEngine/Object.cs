@@ -140,7 +140,7 @@ namespace UnityEngine
         Transform m_parent;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Quaternion rotation = Quaternion.identity;
+        public Quaternion rotation;
 
         public Vector3 position
         {
