@@ -52,7 +52,7 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (!coroutines.Contains(co)) continue;
-                                if (co.www != null ? co.www.isDone : co.resumeAt >= 0 ? Time.now + 1e-6 >= co.resumeAt : frameCount > co.frame) Step(co);
+                if (co.www != null ? co.www.isDone : co.resumeAt >= 0 ? Time.now + 1e-6 >= co.resumeAt : frameCount > co.frame) Step(co);
             }
             foreach (Object o in toDestroy.ToList()) DestroyNow(o);
             toDestroy.Clear();
@@ -91,9 +91,9 @@ namespace UnityEngine
         /// Calls a message method found by name, private too, on the most derived class that
         /// declares it. An exception is written to standard error and the frame goes on.
         /// </summary>
-        internal static bool Call(MonoBehaviour mb, string name, params object[] args)
+        internal static void Call(MonoBehaviour mb, string name, params object[] args)
         {
-            if (mb.destroyed) return false;
+            if (mb.destroyed) return;
             var key = (mb.GetType(), name);
             if (!methods.TryGetValue(key, out MethodInfo method))
             {
@@ -103,7 +103,7 @@ namespace UnityEngine
                         .OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
                 methods[key] = method;
             }
-            if (method == null) return false;
+            if (method == null) return;
             try
             {
                 method.Invoke(mb, method.GetParameters().Length == 0 ? null : new[] { args.Length > 0 ? args[0] : null });
@@ -112,7 +112,6 @@ namespace UnityEngine
             {
                 Console.Error.WriteLine("Exception in " + mb.GetType().Name + "." + name + ": " + e.InnerException);
             }
-            return true;
         }
 
         internal static void Attach(GameObject go, Component c)
@@ -233,7 +232,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(original, null, map);
             copy.name = original.name + "(Clone)";
-            foreach (var pair in map.ToList())
+            foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform))
                     for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
                         foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
