@@ -47,6 +47,12 @@ public static class Scenes
         var soundController = sound.AddComponent<SoundController>();
         soundController.menu_music_clip = new AudioClip();
         soundController.ingame_music_clip = new AudioClip();
+        soundController.btn_sound_clip = new AudioClip();
+        soundController.starsCollect = new AudioClip();
+        soundController.greenRing = new AudioClip();
+        soundController.carCrash = new AudioClip();
+        soundController.level_complete = new AudioClip();
+        soundController.game_over = new AudioClip();
         soundController.GreetingSoundsList = Many(5, i => new AudioClip());
         soundController.CrashSoundsList = Many(2, i => new AudioClip());
         soundController.TrafficSoundsList = Many(2, i => new AudioClip());
@@ -81,6 +87,38 @@ public static class Scenes
         return freeCash;
     }
 
+    /// <summary>The options screen: music, sound and the vehicle controls.</summary>
+    static GameObject Options(GameObject options)
+    {
+        var controller = options.AddComponent<OptionsUIController>();
+        controller.btnOn_Img = new Sprite();
+        controller.btnOff_Img = new Sprite();
+        controller.checkboxOn = new Sprite();
+        controller.checkboxOff = new Sprite();
+        controller.music_Img = Add<Image>("Music", options);
+        controller.sound_Img = Add<Image>("Sound", options);
+        controller.tilt_Img = Add<Image>("Tilt", options);
+        controller.button_Img = Add<Image>("Buttons", options);
+        return options;
+    }
+
+    /// <summary>The lucky level bonus, locked until its level is cleared.</summary>
+    static void LuckyBonus(GameObject parent, bool isLevelClearState)
+    {
+        var panel = Go("LuckyBonus", parent);
+        var bonus = panel.AddComponent<GameStatePanel>();
+        bonus.luckyLevels = new[] { 3, 6, 9 };
+        bonus.isLevelClearState = isLevelClearState;
+        bonus.ref_BonusText = Add<Text>("BonusText", panel);
+        bonus.ref_bonusMsg = Add<Text>("BonusMessage", panel);
+        bonus.ref_Bonus_btn = Add<Button>("BonusButton", panel);
+        bonus.ref_Bonus_btn.interactable = false;
+        bonus.ref_congratsPanel = Hidden("Congrats", panel);
+        bonus.ref_Locker = Add<Image>("Locker", panel);
+        bonus.ref_inventory = Add<Image>("Inventory", bonus.ref_congratsPanel);
+        bonus.ref_inventorySprites = Many(4, i => new Sprite());
+    }
+
     public static void MainMenu()
     {
         var prefabs = Go("Prefabs");
@@ -109,6 +147,7 @@ public static class Scenes
         ui.LevelTitle_txt = Go("LevelTitle", canvas);
         ui.LevelUI = Go("MissionSelection", canvas);
         Go("LoadingGame", canvas).AddComponent<LoadingGame_Manager>();
+        Options(Hidden("Options", canvas));
 
         var levels = Go("LevelSelection", canvas);
         var selection = levels.AddComponent<LevelSelection>();
@@ -126,14 +165,22 @@ public static class Scenes
         selection.LevelUIPanel = Go("LevelPanel", levels);
         selection.playBtn = Hidden("PlayBtn", levels);
         selection.DiscriptionPanel = Go("DescriptionPanel", levels);
+        LuckyBonus(levels, false);
 
         var vehicles = Hidden("VehicleSelection", canvas);
         ui.VehicalSelection = vehicles;
         var garage = vehicles.AddComponent<VehicleSelection>();
         garage.vehicleSelection_UI = vehicles;
         garage.mainCam = Hidden("MenuCamera", canvas);
-        garage.vehicleList = Many(5, i => Go("Vehicle" + i, vehicles));
+        var turntable = Go("Vehicles", vehicles);
+        turntable.AddComponent<CharacterRotation>();
+        garage.vehicleList = Many(5, i => Go("Vehicle" + i, turntable));
         garage.vehicleBodyList = Many(5, i => { var body = Go("Body", garage.vehicleList[i]); body.AddComponent<MeshRenderer>().material = new Material(); return body; });
+        var stickers = turntable.AddComponent<Stickers>();
+        stickers.stickersList = Many(5, i => Add<MeshRenderer>("Sticker", garage.vehicleBodyList[i]));
+        stickers.matList = Many(3, i => new Material());
+        garage.MsgPopUp = Hidden("MsgPopUp", vehicles);
+        garage.carsPanel = Go("CarsPanel", vehicles);
         garage.vehicleColorList = new[] { Color.white, Color.red, Color.green, new Color(0f, 0f, 1f), new Color(1f, 1f, 0f) };
         garage.vehicle_LowerLockList = Many(5, i => Go("Lock" + i, vehicles));
         garage.ColorBtnList = Many(5, i => Go("ColorBuy" + i, vehicles));
@@ -187,8 +234,9 @@ public static class Scenes
         uiManager.gameOver.AddComponent<GameOverUI>();
         uiManager.pause = Hidden("Pause", ui);
         uiManager.pause.AddComponent<BaseUI>();
-        uiManager.controlSettings = Go("ControlSettings", Go("Prefabs"));
-        uiManager.storeUI = Hidden("Store", ui);
+        uiManager.controlSettings = Options(Go("ControlSettings", Go("Prefabs")));
+        uiManager.storeUI = StorePrefab("Store", ui);
+        uiManager.storeUI.SetActive(false);
         uiManager.helpMenu = Hidden("Help", ui);
         uiManager.RaceDialog = Hidden("RaceDialog", ui);
         uiManager.crashedImg = Hidden("Crashed", ui);
@@ -197,6 +245,7 @@ public static class Scenes
         uiManager.mainCam = Go("MainCamera", ui);
         uiManager.taskDesPanel = Add<TweenPosition>("TaskDescription", ui);
         uiManager.taskDesPanel.to = new Vector3(0f, 300f, 0f);
+        uiManager.taskDesPanel.enabled = false;
         uiManager.msgTaskDoing = Add<Text>("TaskMessage", ui);
 
         uiManager.crashPopUp = Hidden("CrashPopUp", ui);
@@ -211,6 +260,7 @@ public static class Scenes
         complete.starCollectBonus_lbl = Add<Text>("StarBonus", uiManager.levelComplete);
         complete.ringBonus_lbl = Add<Text>("RingBonus", uiManager.levelComplete);
         complete.totalBonus_lbl = Add<Text>("TotalBonus", uiManager.levelComplete);
+        LuckyBonus(uiManager.levelComplete, true);
         return uiManager;
     }
 
@@ -279,6 +329,7 @@ public static class Scenes
             player.boatWave = Hidden("BoatWave", car);
             player.nitroBoostL = Go("NitroL", car);
             player.nitroBoostR = Go("NitroR", car);
+            player.starParticlesEffect = Hidden("StarParticles", car);
             levelManager.CarsBodyList[i] = Add<MeshRenderer>("Body", car);
             levelManager.CarsBodyList[i].sharedMaterial = new Material();
             return car;
@@ -287,7 +338,7 @@ public static class Scenes
 
     /// <summary>
     /// Eleven levels a mission; in each, the target sits two levels below the start, beside the
-    /// hidden FinalDestination that holds the finish.
+    /// hidden FinalDestination that holds the finish, with three rings, a star, a hurdle and water.
     /// </summary>
     public static void GamePlay()
     {
@@ -297,10 +348,46 @@ public static class Scenes
         {
             Go("TargetTask", Go("Target", level.start), "TargetTask");
             Go("Final", Hidden("FinalDestination", level.start), "Final");
+            var rings = Go("Rings", level.gameObject);
+            Many(3, i => Go("Ring" + i, rings, "GreenPointer"));
+            Go("Star", level.gameObject, "Star");
+            Go("Hurdle", level.gameObject, "Hurdles");
+            Go("Water", level.gameObject, "Water");
         });
         uiManager.crashPopUp.GetComponent<CrashPopUP>().levelManager = levelManager;
-        uiManager.RacePoint = Go("RacePoint", levelManager.gameObject, "RacePoint");
+        uiManager.RacePoint = Go("RacePoint", levelManager.FreeMode, "RacePoint");
         Cars(levelManager, "Player", false);
+
+        var traffic = Go("Traffic");
+        var route = Add<hoMove>("Route", traffic);
+        route.waypoints = Many(2, i => Go("Waypoint" + i, traffic).transform);
+        route.waypoints[0].position = new Vector3(100f, 0f, 0f);
+        route.waypoints[1].position = new Vector3(100f, 0f, 100f);
+        var trafficCar = Go("TrafficCar", route.gameObject, "TrafficVehicle");
+        trafficCar.AddComponent<TrafficController>();
+        var look = trafficCar.AddComponent<CarColorChange>();
+        look.CarColorList = Many(3, i => new Material());
+        look.bodyMesh = Add<MeshRenderer>("Body", trafficCar);
+        look.tweenRotaionList = Many(2, i => Add<TweenRotation>("Wheel" + i, trafficCar));
+        foreach (var wheel in look.tweenRotaionList) wheel.duration = 10f;
+        look.DisableTime = 2f;
+
+        var arrowRoot = Go("DirectionArrow");
+        var arrow = arrowRoot.AddComponent<DirectionArrow>();
+        var waypoints = Go("Waypoints", arrowRoot);
+        Many(3, i => Go("Trigger", Go("Waypoint" + i, waypoints)));
+        arrow.Destination = Go("Destination", arrowRoot);
+        arrow.nextDirection = Hidden("NextDirection", arrowRoot);
+
+        var map = Go("MapCamera");
+        var multiRes = map.AddComponent<OrthographicMultiRes>();
+        multiRes.mapCamera = map.AddComponent<Camera>();
+        multiRes.aspactRatio = new Vector2(16f, 9f);
+
+        var tasks = Go("Tasks");
+        var taskLevel = tasks.AddComponent<Level>();
+        taskLevel.TotalNoTask = 1;
+        taskLevel.TaskList = Many(2, i => Hidden("Task" + i, tasks));
 
         var free = Go("FreeModeLevelActivation");
         var activation = free.AddComponent<FreeModeLevelActivation>();
@@ -320,7 +407,7 @@ public static class Scenes
                 return mission;
             }).ToList()
         }).ToList();
-        Activate(camera, uiManager.gameObject, levelManager.gameObject, free);
+        Activate(camera, uiManager.gameObject, levelManager.gameObject, free, traffic, arrowRoot, map, tasks);
     }
 
     /// <summary>
@@ -338,6 +425,7 @@ public static class Scenes
         raceLevel.start = Go("Start", race);
         Go("YellowRing_Paint", raceLevel.start);
         raceLevel.destination = Go("Destination", race);
+        Go("Hurdle", race, "Hurdles");
         Cars(levelManager, "RacePlayer", true);
 
         var hud = Go("RaceCanvas");

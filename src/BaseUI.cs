@@ -66,7 +66,7 @@ public class BaseUI : MonoBehaviour {
 	public  void VehicleSettingsClicked()
 	{
 		uiManager = FindObjectOfType<UIManager>();
-		uiManager.controlSettings.SetActive(true);
+		uiManager.InstantiatePopUp(uiManager.controlSettings);
 	}
 	
 	public void StoreBtnClicked()

@@ -178,6 +178,16 @@ public class PlayerController : MonoBehaviour {
             coll.gameObject.SetActive(false);
 
         }
+        else if (coll.gameObject.tag.Equals("Star"))
+        {
+            UIManager.isStarCollect = true;
+            starParticlesEffect.SetActive(true);
+            Destroy(coll.gameObject);
+            if (soundController != null)
+            {
+                soundController.StarsSoundPlay();
+            }
+        }
         else if (coll.gameObject.tag.Equals("GreenPointer"))
         {
             // The ring is destroyed so each one is counted once.

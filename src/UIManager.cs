@@ -242,7 +242,7 @@ public class UIManager : MonoBehaviour
 
         print("GameOver");
     }
-    void InstantiatePopUp(GameObject obj)
+    public void InstantiatePopUp(GameObject obj)
     {
         GameObject gobj = Instantiate(obj) as GameObject;
         gobj.transform.SetParent(gameObject.transform, false); 

@@ -118,6 +118,7 @@ public class VehicleSelection : MonoBehaviour {
 	{
 		PlayerPrefs.SetInt ("Color_" + ColorCounter, 1);
 		Constants.ConsumeTotalCash (colorPriceList[ColorCounter]);
+		UIController.instance.UpdateTotalCashUI ();
 		ColorEnable ();
 	}
 	void ColorEnable()

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using static Scenes;
 using static TestScene;
 using Object = UnityEngine.Object;
 
@@ -65,22 +64,23 @@ public class CareerTests
         Assert.False(target.activeSelf);
         Assert.True(level.start.transform.Find("FinalDestination").gameObject.activeSelf);
 
-        var holder = Go("Rings");
-        var rings = Many(8, i => Go("Ring", holder, "GreenPointer").AddComponent<Collider>());
-        holder.SetActive(true);
-        foreach (var ring in rings) player.gameObject.SendMessage("OnTriggerEnter", ring);
-        UIManager.isStarCollect = true;
+        var rings = level.transform.Find("Rings");
+        for (int i = 0; i < rings.childCount; i++) player.gameObject.SendMessage("OnTriggerEnter", rings.GetChild(i).gameObject.AddComponent<Collider>());
+        Contact(player, "Star");
+        Assert.True(player.starParticlesEffect.activeSelf);
+        Assert.Same(SoundController.instance.starsCollect, SoundController.instance.GetComponent<AudioSource>().lastOneShot);
         Contact(player, "Final");
         Assert.True(player.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal(level.EndPointCarPosition.position, player.transform.position);
         Run(0.2f);
-        Assert.All(rings, ring => Assert.False(ring));
-        Assert.Equal(8, UIManager.RingCrossingCounter);
+        Assert.Equal(0, rings.childCount);
+        Assert.Null(GameObject.FindGameObjectWithTag("Star"));
+        Assert.Equal(3, UIManager.RingCrossingCounter);
         Assert.Equal(0f, Time.timeScale);
         var complete = UIManager.uiInstence.levelComplete.GetComponent<LevelCompleteUI>();
-        Assert.Equal(new[] { "100", "50", "40", "190" }, new[] { complete.levelBonus_lbl, complete.starCollectBonus_lbl, complete.ringBonus_lbl, complete.totalBonus_lbl }.Select(label => label.text));
-        Assert.Equal(190, Constants.GetTotalCash());
-        Assert.Equal(190, Constants.GetTotalScore());
+        Assert.Equal(new[] { "100", "50", "15", "165" }, Bonuses(complete));
+        Assert.Equal(165, Constants.GetTotalCash());
+        Assert.Equal(165, Constants.GetTotalScore());
         Assert.Equal(2, PlayerPrefs.GetInt("MissionMode_1"));
         float left = TimeManage.instance.timeLeft;
         complete.NextPressed();
@@ -88,6 +88,17 @@ public class CareerTests
         Run(0.2f);
         Assert.Equal(left, TimeManage.instance.timeLeft);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+
+        player = Play();
+        Contact(player, "TargetTask");
+        Contact(player, "Final");
+        Run(0.2f);
+        Assert.Equal(new[] { "100", "0", "0", "100" }, Bonuses(UIManager.uiInstence.levelComplete.GetComponent<LevelCompleteUI>()));
+    }
+
+    static string[] Bonuses(LevelCompleteUI complete)
+    {
+        return new[] { complete.levelBonus_lbl, complete.starCollectBonus_lbl, complete.ringBonus_lbl, complete.totalBonus_lbl }.Select(label => label.text).ToArray();
     }
 
     [Fact]
@@ -115,7 +126,7 @@ public class CareerTests
         Fresh();
         var player = Play();
         var ui = UIManager.uiInstence;
-        var hit = new Collision(Go("Rock", null, "Hurdles"));
+        var hit = new Collision(GameObject.FindGameObjectWithTag("Hurdles"));
         for (int i = 0; i < 3; i++) player.gameObject.SendMessage("OnCollisionEnter", hit);
         Assert.False(ui.crashedImg.activeSelf);
         player.gameObject.SendMessage("OnCollisionEnter", hit);
@@ -188,6 +199,10 @@ public class CareerTests
         ui.CloseHelp();
         Assert.True(Time.timeScale == 1f && !ui.helpMenu.activeSelf);
 
+        Assert.Null(GameObject.FindGameObjectWithTag("RacePoint"));
+        Constants.gameMode = Constants.GameMode.Free;
+        player = Play();
+        ui = UIManager.uiInstence;
         Contact(player, "RacePoint");
         Assert.True(Time.timeScale == 0f && ui.RaceDialog.activeSelf && !ui.mainCamvas.interactable && !ui.RacePoint.activeSelf);
         ui.RaceDialogOff();
@@ -206,7 +221,7 @@ public class CareerTests
     {
         Fresh();
         var player = Play();
-        var water = new Collision(Go("Lake", null, "Water"));
+        var water = new Collision(GameObject.FindGameObjectWithTag("Water"));
         player.gameObject.SendMessage("OnCollisionStay", water);
         Assert.True(player.waterSplash.activeSelf && player.hose.activeSelf && player.boatWave.activeSelf);
         Assert.False(player.nitroBoostL.activeSelf || player.nitroBoostR.activeSelf);
@@ -214,63 +229,54 @@ public class CareerTests
         Assert.False(player.waterSplash.activeSelf || player.hose.activeSelf || player.boatWave.activeSelf);
         Assert.True(player.nitroBoostL.activeSelf && player.nitroBoostR.activeSelf);
 
-        var ui = UIManager.uiInstence;
-        Assert.NotNull(ui.transform.Find("ControlSettings(Clone)"));
+        Assert.NotNull(UIManager.uiInstence.transform.Find("ControlSettings(Clone)").GetComponent<OptionsUIController>());
         Play();
-        Assert.Null(UIManager.uiInstence.transform.Find("ControlSettings(Clone)"));
-        UIManager.uiInstence.pause.GetComponent<BaseUI>().StoreBtnClicked();
-        Assert.True(UIManager.uiInstence.storeUI.activeSelf);
+        var ui = UIManager.uiInstence;
+        Assert.Null(ui.transform.Find("ControlSettings(Clone)"));
+        ui.pause.GetComponent<BaseUI>().VehicleSettingsClicked();
+        Host.RunFrame(0.1f);
+        ui.transform.Find("ControlSettings(Clone)").GetComponent<OptionsUIController>().CheckBoxClicked("tilt");
+        Assert.Equal("tilt", PlayerPrefs.GetString("VehicleControl"));
     }
 
     [Fact]
     public void TrafficWaitsForContactsToEnd()
     {
         Fresh();
-        var route = Go("Route");
-        var mover = route.AddComponent<hoMove>();
-        mover.waypoints = new[] { Go("Waypoint", route).transform };
-        mover.waypoints[0].position = new Vector3(100f, 0f, 0f);
-        var car = Go("TrafficCar", route, "TrafficVehicle");
-        var traffic = car.AddComponent<TrafficController>();
-        route.SetActive(true);
-        Host.RunFrame(0.1f);
-        var player = Go("Player", null, "Player").AddComponent<Collider>();
-        car.SendMessage("OnTriggerEnter", player);
+        var player = Play().gameObject.AddComponent<Collider>();
+        var traffic = Object.FindObjectOfType<TrafficController>();
+        var route = traffic.transform.parent;
+        traffic.gameObject.SendMessage("OnTriggerEnter", player);
         Assert.Contains(SoundController.instance.GetComponent<AudioSource>().lastOneShot, SoundController.instance.TrafficSoundsList);
-        float x = route.transform.position.x;
-        car.SendMessage("OnTriggerExit", player);
+        float x = route.position.x;
+        traffic.gameObject.SendMessage("OnTriggerExit", player);
         Run(1.9f);
-        Assert.Equal(x, route.transform.position.x);
+        Assert.Equal(x, route.position.x);
         Run(0.2f);
-        Assert.True(route.transform.position.x > x);
+        Assert.True(route.position.x > x);
 
         traffic.isRaceScene = true;
-        car.SendMessage("OnTriggerEnter", player);
-        x = route.transform.position.x;
+        traffic.gameObject.SendMessage("OnTriggerEnter", player);
+        x = route.position.x;
         Run(0.2f);
-        Assert.True(route.transform.position.x > x);
+        Assert.True(route.position.x > x);
     }
 
     [Fact]
     public void WaypointsInOrderThenDestination()
     {
         Fresh();
-        var root = Go("Arrow");
-        var arrow = root.AddComponent<DirectionArrow>();
-        var holder = Go("Waypoints", root);
-        var points = Many(3, i => Go("Waypoint" + i, holder));
-        var nested = Go("Collider", points[1]).transform;
-        arrow.Destination = Go("Destination", root);
-        arrow.nextDirection = Hidden("NextDirection", root);
-        root.SetActive(true);
-        Assert.Same(points[0], arrow.GetNextPoint());
-        Assert.Same(points[1], arrow.GetNextPoint());
-        Assert.False(points[0].activeSelf);
-        Assert.Same(points[2], arrow.GetNextPoint(nested));
-        Assert.False(points[1].activeSelf);
+        Play();
+        var arrow = Object.FindObjectOfType<DirectionArrow>();
+        var points = arrow.transform.GetChild(0);
+        Assert.Same(points.GetChild(0).gameObject, arrow.GetNextPoint());
+        Assert.Same(points.GetChild(1).gameObject, arrow.GetNextPoint());
+        Assert.False(points.GetChild(0).gameObject.activeSelf);
+        Assert.Same(points.GetChild(2).gameObject, arrow.GetNextPoint(points.GetChild(1).GetChild(0)));
+        Assert.False(points.GetChild(1).gameObject.activeSelf);
         Assert.Null(arrow.GetNextPoint());
         Assert.True(arrow.nextDirection.activeSelf);
-        Assert.Same(arrow.Destination, arrow.GetNextPoint(points[2].transform));
+        Assert.Same(arrow.Destination, arrow.GetNextPoint(points.GetChild(2)));
     }
 
     [Fact]
@@ -279,6 +285,7 @@ public class CareerTests
         Fresh();
         Play();
         var ui = UIManager.uiInstence;
+        Assert.Equal(0f, ui.taskDesPanel.transform.localPosition.y);
         ui.PopUpShow_TaskDesciptionPanel(1, "Go");
         Run(1.1f);
         Assert.Equal(300f, ui.taskDesPanel.transform.localPosition.y);
@@ -287,15 +294,9 @@ public class CareerTests
         Assert.Equal(0f, ui.taskDesPanel.transform.localPosition.y);
         Assert.Equal("Done", ui.msgTaskDoing.text);
 
-        var go = Go("Tasks");
-        var level = go.AddComponent<Level>();
-        level.TotalNoTask = 1;
-        level.TaskList = Many(2, i => Go("Task" + i, go));
-        var map = go.AddComponent<OrthographicMultiRes>();
-        map.mapCamera = go.AddComponent<Camera>();
-        map.aspactRatio = new Vector2(16f, 9f);
-        go.SetActive(true);
+        var map = Object.FindObjectOfType<OrthographicMultiRes>();
         Assert.Equal(16f / 9f, map.mapCamera.aspect);
+        var level = Object.FindObjectOfType<Level>();
         level.AssignNextTask();
         Assert.True(level.TaskList[0].activeSelf && !level.TaskList[1].activeSelf);
         level.AssignNextTask();

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using static Scenes;
 using static TestScene;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
@@ -184,13 +183,13 @@ public class MenuTests
         Assert.Equal(1, Clones(ui));
 
         Load("GamePlay");
-        var elsewhere = Go("Store");
-        var hidden = elsewhere.AddComponent<Store>();
-        hidden.tweenPos = elsewhere.AddComponent<TweenPosition>();
-        elsewhere.SetActive(true);
-        hidden.BackBtnClicked();
+        UIManager.uiInstence.pause.GetComponent<BaseUI>().StoreBtnClicked();
         Host.RunFrame(0.1f);
-        Assert.True(hidden && !elsewhere.activeSelf);
+        store = UIManager.uiInstence.storeUI.GetComponent<Store>();
+        Assert.True(store.tweenPos.enabled);
+        store.BackBtnClicked();
+        Host.RunFrame(0.1f);
+        Assert.True(store && !store.gameObject.activeSelf);
     }
 
     [Fact]
@@ -297,22 +296,17 @@ public class MenuTests
         Assert.False(screen.gameObject.activeSelf);
     }
 
-    static GameStatePanel LuckyBonus(bool isLevelClearState)
+    /// <summary>The lucky bonus of the menu's level selection, or of the level-complete popup.</summary>
+    static GameStatePanel LuckyBonus(string scene, int level)
     {
-        var go = Go("GameState");
-        var bonus = go.AddComponent<GameStatePanel>();
-        bonus.luckyLevels = new[] { 3, 6, 9 };
-        bonus.isLevelClearState = isLevelClearState;
-        bonus.ref_BonusText = Add<Text>("BonusText", go);
-        bonus.ref_bonusMsg = Add<Text>("BonusMessage", go);
-        bonus.ref_Bonus_btn = Add<Button>("BonusButton", go);
-        bonus.ref_Bonus_btn.interactable = false;
-        bonus.ref_congratsPanel = Hidden("Congrats", go);
-        bonus.ref_inventory = Add<Image>("Inventory", go);
-        bonus.ref_inventorySprites = Many(4, i => new Sprite());
-        go.SetActive(true);
-        Host.RunFrame(0.1f);
-        return bonus;
+        UIController.SelectedLevel = level;
+        Load(scene);
+        if (scene == "GamePlay")
+        {
+            UIManager.uiInstence.LevelComplete();
+            Host.RunFrame(0.1f);
+        }
+        return Object.FindObjectOfType<GameStatePanel>();
     }
 
     [Fact]
@@ -320,24 +314,24 @@ public class MenuTests
     {
         Fresh();
         PlayerPrefs.SetInt("luckyLevelStatus0", 1);
-        UIController.SelectedLevel = 2;
-        var bonus = LuckyBonus(true);
+        var bonus = LuckyBonus("GamePlay", 2);
         Assert.Equal("on Level: 6", bonus.ref_BonusText.text);
         Assert.False(bonus.ref_Bonus_btn.interactable);
-        UIController.SelectedLevel = 6;
-        Assert.False(LuckyBonus(false).ref_Bonus_btn.interactable);
-        bonus = LuckyBonus(true);
-        Assert.True(bonus.ref_Bonus_btn.interactable);
+        Assert.False(LuckyBonus("MainMenu", 6).ref_Bonus_btn.interactable);
+        bonus = LuckyBonus("GamePlay", 6);
+        Assert.True(bonus.ref_Bonus_btn.interactable && !bonus.ref_Locker.enabled);
 
+        int before = Constants.GetTotalCash();
         Random.InitState(7);
         bonus.showRewardPOP();
-        int cash = Constants.GetTotalCash();
+        int cash = Constants.GetTotalCash() - before;
         Assert.Contains(cash, new[] { 100, 150, 200 });
         Assert.Equal("You have been awarded with " + cash + " Cash", bonus.ref_bonusMsg.text);
         bonus.disableCongratsPanel();
         Assert.Equal(1, PlayerPrefs.GetInt("luckyLevelStatus1"));
         Assert.Equal("On Level: 9", bonus.ref_BonusText.text);
         Assert.False(bonus.ref_Bonus_btn.interactable || bonus.ref_congratsPanel.activeSelf);
+        Assert.True(bonus.ref_Locker.enabled);
         bonus.disableCongratsPanel();
         Assert.Equal("On Level: 9", bonus.ref_BonusText.text);
     }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using static Scenes;
 using static TestScene;
 
 public class OptionsTests
@@ -11,14 +9,13 @@ public class OptionsTests
     {
         Fresh();
         var audio = SoundController.instance.GetComponent<AudioSource>();
-        var root = Go("Options");
-        var options = root.AddComponent<OptionsUIController>();
-        Sprite on = new Sprite(), off = new Sprite(), checkOn = new Sprite(), checkOff = new Sprite();
-        options.btnOn_Img = on; options.btnOff_Img = off; options.checkboxOn = checkOn; options.checkboxOff = checkOff;
-        options.music_Img = Add<Image>("music", root); options.sound_Img = Add<Image>("sound", root);
-        options.tilt_Img = Add<Image>("tilt", root); options.button_Img = Add<Image>("buttons", root);
-        root.SetActive(true);
+        Load("MainMenu");
+        var panel = UIController.instance.transform.Find("Options").gameObject;
+        UIController.instance.SettingBtnClicked();
+        panel.SetActive(true);
         Host.RunFrame(0.1f);
+        var options = panel.GetComponent<OptionsUIController>();
+        Sprite on = options.btnOn_Img, off = options.btnOff_Img, checkOn = options.checkboxOn, checkOff = options.checkboxOff;
         Assert.Same(on, options.music_Img.sprite);
         Assert.Same(checkOn, options.button_Img.sprite);
 

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using static Scenes;
 using static TestScene;
 using Object = UnityEngine.Object;
 
@@ -55,7 +54,7 @@ public class RaceTests
         Fresh();
         Race();
         var checkpoint = Object.FindObjectOfType<RaceCheckPoints>();
-        checkpoint.gameObject.SendMessage("OnTriggerEnter", Go("Boat").AddComponent<Collider>());
+        checkpoint.gameObject.SendMessage("OnTriggerEnter", Object.FindObjectOfType<RaceFinishChecker>().Boat1.AddComponent<Collider>());
         Assert.True(checkpoint.gameObject.activeSelf && !checkpoint.checkpoints.activeSelf);
         checkpoint.gameObject.SendMessage("OnTriggerEnter", Racer());
         Assert.True(!checkpoint.gameObject.activeSelf && checkpoint.checkpoints.activeSelf);
@@ -84,7 +83,7 @@ public class RaceTests
 
         Fresh();
         var crashed = Race();
-        var hit = new Collision(Go("Rock", null, "Hurdles"));
+        var hit = new Collision(GameObject.FindGameObjectWithTag("Hurdles"));
         for (int i = 0; i < 4; i++) Object.FindObjectOfType<PlayerController>().gameObject.SendMessage("OnCollisionEnter", hit);
         Assert.True(crashed.crashed.activeSelf && !crashed.raceEnd.activeSelf);
         Assert.Equal(new[] { "0", "0", "You Earned :" }, new[] { crashed.playerPositionTxt.text, crashed.cashAwardedTxt.text, crashed.cashRewardTxt.text });

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Scenes;
 using static TestScene;
 using Object = UnityEngine.Object;
 
@@ -84,6 +83,7 @@ public class VehicleTests
         popup.YesBtnClicked();
         Assert.Equal(1, PlayerPrefs.GetInt("Color_2"));
         Assert.Equal(0, Constants.GetTotalCash());
+        Assert.Equal("0", UIController.instance.totalCash.text);
         Assert.Equal(new[] { 2 }, Enumerable.Range(0, 5).Where(i => garage.ColorList[i].GetComponent<Button>().interactable));
         Assert.Equal(new[] { 0, 1, 3, 4 }, Active(garage.ColorBtnList));
     }
@@ -119,43 +119,37 @@ public class VehicleTests
         garage.vehicleSelection_UI.SetActive(true);
         garage.BackBtnClicked();
         Assert.True(garage.mainCam.activeSelf && !garage.vehicleSelection_UI.activeSelf);
+        garage.MsgPopUp.SetActive(true);
+        garage.carsPanel.SetActive(false);
+        garage.BackBtnPopUp();
+        Assert.True(garage.carsPanel.activeSelf && !garage.MsgPopUp.activeSelf);
     }
 
     [Fact]
     public void TurntableFollowsTheDragOrSpinsSlowly()
     {
         Fresh();
-        var model = Go("Model");
-        model.AddComponent<CharacterRotation>();
-        model.SetActive(true);
+        var model = Garage().GetComponentInChildren<CharacterRotation>().transform;
+        float y = model.rotation.eulerAngles.y;
         Input.SetFrame(new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(10f, 0f) } });
         Host.RunFrame(0.5f);
-        Assert.Equal(-8f, model.transform.rotation.eulerAngles.y, 3);
+        Assert.Equal(y - 8f, model.rotation.eulerAngles.y, 3);
         Host.RunFrame(0.5f);
-        Assert.Equal(-8.1f, model.transform.rotation.eulerAngles.y, 3);
+        Assert.Equal(y - 8.1f, model.rotation.eulerAngles.y, 3);
     }
 
     [Fact]
     public void StickersAndTrafficCarLook()
     {
         Fresh();
-        var car = Go("Car");
-        var stickers = car.AddComponent<Stickers>();
-        stickers.stickersList = Many(3, i => Add<MeshRenderer>("Sticker" + i, car));
-        stickers.matList = Many(2, i => new Material());
-        var look = car.AddComponent<CarColorChange>();
-        look.CarColorList = Many(3, i => new Material());
-        look.bodyMesh = Add<MeshRenderer>("Body", car);
-        look.tweenRotaionList = new[] { Add<TweenRotation>("Wheel", car) };
-        look.tweenRotaionList[0].duration = 10f;
-        look.DisableTime = 1f;
-        car.SetActive(true);
+        var stickers = Garage().GetComponentInChildren<Stickers>();
         stickers.StickersTexturesChange(1);
         Assert.All(stickers.stickersList, sticker => Assert.Same(stickers.matList[1], sticker.material));
-        Host.RunFrame(0.1f);
+        Load("GamePlay");
+        var look = Object.FindObjectOfType<CarColorChange>();
         Assert.Contains(look.bodyMesh.material, look.CarColorList);
-        Assert.True(look.tweenRotaionList[0].enabled);
-        Run(1f);
-        Assert.False(look.tweenRotaionList[0].enabled);
+        Assert.All(look.tweenRotaionList, wheel => Assert.True(wheel.enabled));
+        Run(look.DisableTime);
+        Assert.All(look.tweenRotaionList, wheel => Assert.False(wheel.enabled));
     }
 }
