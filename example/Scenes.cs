@@ -419,6 +419,7 @@ public static class Scenes
         var uiManager = GameUI();
         var camera = Camera();
         var levelManager = Levels(camera, 0, level => { });
+        uiManager.crashPopUp.GetComponent<CrashPopUP>().levelManager = levelManager;
         var race = Go("RaceLevel", levelManager.transform.GetChild(0).gameObject);
         var raceLevel = race.AddComponent<levelJetSkiSimulator>();
         raceLevel.isRaceLevel = true;

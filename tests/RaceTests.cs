@@ -90,6 +90,27 @@ public class RaceTests
     }
 
     [Fact]
+    public void RaceOutOfTimeShowsTheCareerCrashPopUp()
+    {
+        Fresh();
+        Race();
+        var ui = UIManager.uiInstence;
+        var errors = new StringWriter();
+        var old = Console.Error;
+        Console.SetError(errors);
+        try
+        {
+            Run(60f, 1f);
+            Assert.True(ui.TimeImg.activeSelf && !ui.crashPopUp.activeSelf && !Object.FindObjectOfType<RHC_HovercraftController>().canControl);
+            Run(4f);
+        }
+        finally { Console.SetError(old); }
+        var crash = ui.crashPopUp.GetComponent<CrashPopUP>();
+        Assert.True(ui.crashPopUp.activeSelf && crash.CareerModeBtns.activeSelf && !crash.freeModeBtns.activeSelf);
+        Assert.Equal("", errors.ToString());
+    }
+
+    [Fact]
     public void RaceMenuPausesRestartsAndLeaves()
     {
         Fresh();
