@@ -126,6 +126,7 @@ public class FreeCashPanel : MonoBehaviour {
 			// Restarts the wait at the full TimeInSecondsToRewardAfter, which defaults to 1800 s
 			// (30 min).
 			PlayerPrefs.SetFloat("RewardTimer", TimeInSecondsToRewardAfter);
+			PlayerPrefs.SetString("LastGameTime", DateTime.Now.ToBinary().ToString());
 			rewardTime = PlayerPrefs.GetFloat("RewardTimer");
 			OpenPanel("TimerRewardPanel_No_Timer");
 
@@ -143,11 +144,11 @@ public class FreeCashPanel : MonoBehaviour {
             anim = GetComponentInChildren<Animator>();
         }
 
-        // On first run the reward can be collected at once. Seeding the pref sends every later run
-        // down the else branch.
+        // On first run the reward can be collected at once. Seeding the pref at 0 sends every later
+        // run down the else branch, where it stays collectable until collected.
         if (!PlayerPrefs.HasKey("RewardTimer"))
         {
-            PlayerPrefs.SetFloat("RewardTimer", TimeInSecondsToRewardAfter);
+            PlayerPrefs.SetFloat("RewardTimer", 0);
             canCollectReward = true;
             rewardTime = 0;
             FreeCashTimeTxt.text = "Collect!\n" + TimerReward.ToString() + " Cash ";
@@ -176,8 +177,8 @@ public class FreeCashPanel : MonoBehaviour {
             }
         }
 
-        // The stamp is written here only when absent. After that, closing MainPanel while the
-        // timer runs updates it.
+        // The stamp is written here only when absent. After that, collecting and closing MainPanel
+        // while the timer runs update it.
         if (!PlayerPrefs.HasKey("LastGameTime"))
         {
             PlayerPrefs.SetString("LastGameTime", DateTime.Now.ToBinary().ToString());

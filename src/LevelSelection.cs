@@ -126,15 +126,14 @@ public class LevelSelection : MonoBehaviour {
     }
 
     /// <summary>
-    /// Saves only when this run's LevelStar beats the stored value; the addition is then clamped to
-    /// 3. Example: stored 1, LevelStar 2, newVal 2 gives 3.
+    /// Saves only when this run's LevelStar beats the stored value, clamped to 3, so the best
+    /// count is kept. Example: stored 1, LevelStar 2, newVal 2 gives 2.
     /// </summary>
     public static void SetTotalStarsInEachLevel(int newVal)
     {
         if (UIController.LevelStar > GetTotalStarsInEachLevel(UIController.SelectedLevel))
         {
-            int levelsComplete = GetTotalStarsInEachLevel(UIController.SelectedLevel);
-            levelsComplete += newVal;
+            int levelsComplete = newVal;
             if (levelsComplete > 3)
             {
                 levelsComplete = 3;

@@ -36,6 +36,8 @@ public class MultiPlayerUIController : MonoBehaviour {
 
 	public void onClickEntryFee(int entry){
 		entryFee = entry;
+		CancelInvoke ("repeatImage");
+		StopAllCoroutines ();
 		connectingText.SetActive (false);
 		connectionErrorDialog.SetActive (false);
 		notEnoughCashDialog.SetActive (false);

@@ -127,6 +127,7 @@ public class RaceUIController : MonoBehaviour {
 
     public void OnClickMain()
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene("MainMenu");
         IntegrationManager.Instance.GameEvent(EventName.mainMenu);
     }
@@ -137,7 +138,7 @@ public class RaceUIController : MonoBehaviour {
         mainCanvas.blocksRaycasts = false;
         mainCanvas.interactable = false;
         // timeScale 0 freezes physics and Invoke timers. It persists across scene loads, which is
-        // why restart resets it before loading.
+        // why restart and main menu reset it before loading.
         Time.timeScale = 0f;
         IntegrationManager.Instance.GameEvent(EventName.pause);
     }

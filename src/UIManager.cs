@@ -208,8 +208,7 @@ public class UIManager : MonoBehaviour
         if (istasktimerStart == true && Constants.GetTotalCash() > 10)
         {
             localtasktimer = 0;
-            // Passed as -10; whether this adds or removes cash depends on ConsumeTotalCash.
-            Constants.ConsumeTotalCash(-10);
+            Constants.ConsumeTotalCash(10);
         }
         else
         {

@@ -113,6 +113,7 @@ public class CareerTests
         UIController.SelectedLevel = 11;
         LevelSelection.SetTotalUnlockLevels();
         Assert.Equal(11, LevelSelection.GetTotalUnlockLevels());
+        LevelSelection.SetTotalStarsInEachLevel(1);
         UIController.LevelStar = 2;
         LevelSelection.SetTotalStarsInEachLevel(2);
         UIController.LevelStar = 1;

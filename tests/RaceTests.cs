@@ -125,9 +125,10 @@ public class RaceTests
         Host.RunFrame(0.1f);
         Assert.False(race);
         Assert.Equal("RaceGamePlay", SceneManager.GetActiveScene().name);
+        RaceUIController.raceUiInstence.OnClickPouse();
         Assert.Contains("GameEvent: mainMenu", Output(RaceUIController.raceUiInstence.OnClickMain));
         Host.RunFrame(0.1f);
-        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.True(SceneManager.GetActiveScene().name == "MainMenu" && Time.timeScale == 1f);
         Race().OnClickFreeMode();
         Host.RunFrame(0.1f);
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
