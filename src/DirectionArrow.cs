@@ -86,9 +86,9 @@ public class DirectionArrow : MonoBehaviour
     {
         // If the hit collider is nested inside a waypoint, this climbs to the waypoint itself,
         // whose grandparent carries DirectionArrow.
-        if (!collidedObject.transform.parent.parent.GetComponent<DirectionArrow>())
+        if (!collidedObject.parent.parent.GetComponent<DirectionArrow>())
         {
-            collidedObject = collidedObject.transform.parent;
+            collidedObject = collidedObject.parent;
         }
         collidedObject.gameObject.SetActive(false);
 

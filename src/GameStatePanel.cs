@@ -78,7 +78,7 @@ public class GameStatePanel : MonoBehaviour
         // With 4 sprites it picks 1–3, showing sprites 0–2, and the last sprite is never shown.
         luckyNo = Random.Range(1, ref_inventorySprites.Length);
         Debug.Log("HELLO " + luckyNo);
-        ref_inventory.GetComponent<Image>().sprite = ref_inventorySprites[(luckyNo-1)];
+        ref_inventory.sprite = ref_inventorySprites[(luckyNo-1)];
         if(luckyNo==1)
         {
             ref_bonusMsg.text = "You have been awarded with 100 Cash";

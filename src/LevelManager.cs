@@ -86,8 +86,8 @@ public class LevelManager : MonoBehaviour
 		pLayer_Controller =CarsList[CarIndex].GetComponent<PlayerController>();
         if (CarIndex != 1)
         {
-            CarsList[CarIndex].transform.position = CarInitPos[UIController.SelectedMissionMode - 1].transform.position;
-            CarsList[CarIndex].transform.rotation = CarInitPos[UIController.SelectedMissionMode - 1].transform.rotation;
+            CarsList[CarIndex].transform.position = CarInitPos[UIController.SelectedMissionMode - 1].position;
+            CarsList[CarIndex].transform.rotation = CarInitPos[UIController.SelectedMissionMode - 1].rotation;
         }
     }
 	

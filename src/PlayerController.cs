@@ -161,7 +161,7 @@ public class PlayerController : MonoBehaviour {
             coll.gameObject.SetActive(false);
             // The TargetTask trigger must sit two levels below an object that has a child named
             // FinalDestination. Otherwise Find returns null and this throws.
-            coll.transform.parent.parent.transform.Find("FinalDestination").gameObject.SetActive(true);
+            coll.transform.parent.parent.Find("FinalDestination").gameObject.SetActive(true);
         }
         else if (coll.gameObject.tag.Equals("Final"))
         {

@@ -12,7 +12,7 @@ public class Stickers : MonoBehaviour
 	{
 		for(int i=0;i<stickersList.Length;i++)
 		{
-			stickersList[i].GetComponent<MeshRenderer>().material = matList [index];
+			stickersList[i].material = matList [index];
         }
 	}
 }

@@ -71,7 +71,6 @@ public class UIController : MonoBehaviour {
     }
     void Awake()
     {
-        instance = this;
         instance = GetComponent<UIController>();
     }
     void OnEnable()
@@ -212,8 +211,8 @@ public class UIController : MonoBehaviour {
     /// </summary>
     void PopUpShow(GameObject freeCash)
     {
-        PopUpObj = Instantiate(freeCash) as GameObject;
-        PopUpObj.gameObject.transform.SetParent(gameObject.transform, false); 
+        PopUpObj = Instantiate(freeCash);
+        PopUpObj.transform.SetParent(gameObject.transform, false); 
     }
     /// <summary>
     /// Plays the tween animation.

@@ -144,7 +144,7 @@ public class UIManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("ControlsPopUpOnceShow", 0) == 0)
         {
-            GameObject obj = Instantiate(controlSettings) as GameObject;
+            GameObject obj = Instantiate(controlSettings);
             obj.transform.SetParent(gameObject.transform, false);
             PlayerPrefs.SetInt("ControlsPopUpOnceShow", 1);
         }
@@ -165,7 +165,7 @@ public class UIManager : MonoBehaviour
             vehicle.transform.position += new Vector3(0.0f, 0.5f, 0.0f);
             vehicle.GetComponent<Rigidbody>().isKinematic = false;
             vehicle.transform.parent = null;
-            vehicle.transform.GetComponent<RHC_HovercraftController>().canControl = true;
+            vehicle.GetComponent<RHC_HovercraftController>().canControl = true;
         }
        
             istasktimerStart = false;
@@ -243,7 +243,7 @@ public class UIManager : MonoBehaviour
     }
     public void InstantiatePopUp(GameObject obj)
     {
-        GameObject gobj = Instantiate(obj) as GameObject;
+        GameObject gobj = Instantiate(obj);
         gobj.transform.SetParent(gameObject.transform, false); 
     }
     

@@ -81,7 +81,7 @@ public class levelJetSkiSimulator : MonoBehaviour {
             ui_manager.DelayPopUpShow("LevelComplete", 0f);
             // Sets timeScale back to 1 so the popup and its animations run even if the game was
             // paused.
-            UnityEngine.Time.timeScale = 1f;
+            Time.timeScale = 1f;
         }
     }
 }
