@@ -52,8 +52,7 @@ public static class Constants
     //*********************************************************
     public static int GetTotalCash()
     {
-        int money = PlayerPrefs.GetInt("TotalCash",0);
-        return money;
+        return PlayerPrefs.GetInt("TotalCash",0);
     }
 
     /// <summary>
@@ -62,9 +61,7 @@ public static class Constants
     /// </summary>
     public static void SetTotalCash(int newVal)
     {
-        int total = GetTotalCash();
-        int sum = total + newVal;
-        PlayerPrefs.SetInt("TotalCash", sum);
+        PlayerPrefs.SetInt("TotalCash", GetTotalCash() + newVal);
     }
 
     /// <summary>
@@ -72,8 +69,7 @@ public static class Constants
     /// </summary>
     public static void ConsumeTotalCash(int consumeCash)
     {
-        int total = GetTotalCash();
-        int sub = total - consumeCash;
+        int sub = GetTotalCash() - consumeCash;
         sub = (sub < 0) ? 0 : sub;
         PlayerPrefs.SetInt("TotalCash", sub);
     }
@@ -83,8 +79,7 @@ public static class Constants
     //*********************************************************
     public static int GetTotalScore()
     {
-        int score = PlayerPrefs.GetInt("TotalScore", 0);
-        return score;
+        return PlayerPrefs.GetInt("TotalScore", 0);
     }
 
     /// <summary>
@@ -92,9 +87,7 @@ public static class Constants
     /// </summary>
     public static void SetTotalScore(int newVal)
     {
-        int total = GetTotalScore();
-        int sum = total + newVal;
-        PlayerPrefs.SetInt("TotalScore", sum);
+        PlayerPrefs.SetInt("TotalScore", GetTotalScore() + newVal);
     }
 
     //*********************************************************
@@ -102,8 +95,7 @@ public static class Constants
     //*********************************************************
     public static string GetVehicleControl()
     {
-        string control = PlayerPrefs.GetString("VehicleControl", "buttons");
-        return control;
+        return PlayerPrefs.GetString("VehicleControl", "buttons");
     }
 
     public static void SetVehicleControl(string newVal)

@@ -55,7 +55,6 @@ public class FreeCashPanel : MonoBehaviour {
     public int videoReward = 250;
     public System.DateTime CurrentTime;
     public System.DateTime PreviousTime;
-    DateTime OldDate;
     DateTime currentDate;
     System.TimeSpan Difference;
     bool canCollectReward;
@@ -159,10 +158,9 @@ public class FreeCashPanel : MonoBehaviour {
             // Subtracts the wall-clock time since the last stamp. For example, 1800 stored and
             // closed 600 s ago leaves 1200. LastGameTime must exist; it is written below on first
             // run.
-            long temp = System.Convert.ToInt64(PlayerPrefs.GetString("LastGameTime"));
-            DateTime OldDate = System.DateTime.FromBinary(temp);
+            DateTime oldDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("LastGameTime")));
             
-            Difference = currentDate.Subtract(OldDate);
+            Difference = currentDate.Subtract(oldDate);
             rewardTime = PlayerPrefs.GetFloat("RewardTimer") - System.Convert.ToSingle(Difference.TotalSeconds);
 
             if (rewardTime > 0)

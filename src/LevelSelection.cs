@@ -96,8 +96,7 @@ public class LevelSelection : MonoBehaviour {
     /// </summary>
     public static int GetTotalUnlockLevels()
     {
-        int levelsComplete = PlayerPrefs.GetInt("MissionMode_" + UIController.SelectedMissionMode);
-        return levelsComplete;
+        return PlayerPrefs.GetInt("MissionMode_" + UIController.SelectedMissionMode);
     }
 
     /// <summary>
@@ -121,8 +120,7 @@ public class LevelSelection : MonoBehaviour {
 
     public static int GetTotalStarsInEachLevel(int levelno)
     {
-        int levelsComplete = PlayerPrefs.GetInt("MissionModeStars_" + UIController.SelectedMissionMode +"_"+ levelno,0);
-        return levelsComplete;
+        return PlayerPrefs.GetInt("MissionModeStars_" + UIController.SelectedMissionMode +"_"+ levelno,0);
     }
 
     /// <summary>
@@ -133,12 +131,12 @@ public class LevelSelection : MonoBehaviour {
     {
         if (UIController.LevelStar > GetTotalStarsInEachLevel(UIController.SelectedLevel))
         {
-            int levelsComplete = newVal;
-            if (levelsComplete > 3)
+            int stars = newVal;
+            if (stars > 3)
             {
-                levelsComplete = 3;
+                stars = 3;
             }
-            PlayerPrefs.SetInt("MissionModeStars_" + UIController.SelectedMissionMode + "_" + UIController.SelectedLevel, levelsComplete);
+            PlayerPrefs.SetInt("MissionModeStars_" + UIController.SelectedMissionMode + "_" + UIController.SelectedLevel, stars);
         }
     }
 
@@ -167,7 +165,6 @@ public class LevelSelection : MonoBehaviour {
         Initialize();
         DiscriptionPanel.SetActive(false);
         int counter =0;
-        int totalStarPerLevel = 0;
         for (int i=0;i<levelList.Length;i++)
         {
             levelList[i].GetComponent<Button>().interactable = false;
@@ -211,7 +208,6 @@ public class LevelSelection : MonoBehaviour {
         glows[val - 1].enabled = true;
 
 
-        int counter = GetTotalUnlockLevels();
         UIController.SelectedLevel = val;
         LevelObjectiveDescription(val);
         playBtn.SetActive(true);

@@ -54,8 +54,6 @@ public class MultiPlayerUIController : MonoBehaviour {
 	}
 
 	void repeatImage(){
-		int price = entryFee;
-		int cash = Constants.GetTotalCash ();
 		// This only checks the fee; the race scene deducts it.
 		if (entryFee > Constants.GetTotalCash ()) {
 			notEnoughCashDialog.SetActive (true);
