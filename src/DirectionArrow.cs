@@ -20,22 +20,22 @@ public class DirectionArrow : MonoBehaviour
     /// Turns the mission mode and 1-based level into a 0-based index. Mode 2, level 3 gives 12, and
     /// an unknown mode gives -1.
     /// </summary>
-    int GetLEvelNumber()
+    int GetLevelNumber()
     {
-        int Level = 0;
+        int level = 0;
         if (UIController.SelectedMissionMode == 1)
         {
-            Level = UIController.SelectedLevel;
+            level = UIController.SelectedLevel;
         }
         else if (UIController.SelectedMissionMode == 2)
         {
-            Level = 10 + UIController.SelectedLevel;
+            level = 10 + UIController.SelectedLevel;
         }
         else if (UIController.SelectedMissionMode == 3)
         {
-            Level = 20 + UIController.SelectedLevel;
+            level = 20 + UIController.SelectedLevel;
         }
-        return Level - 1;
+        return level - 1;
     }
     void GetDirectionPoints()
     {

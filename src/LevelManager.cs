@@ -102,29 +102,29 @@ public class LevelManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Levels are laid out 11 per mission. For example, mission 2 level 3 gives land 14, which
+	/// Levels are laid out 11 per mission. For example, mission 2 level 3 gives level number 14, which
 	/// activates LevelList[13].
 	/// </summary>
 	void CheckLevelToEnable()
 	{
 		if(Constants.gameMode==Constants.GameMode.Career)
 		{
-			int land = 0;
+			int levelNumber = 0;
 			
 			if (UIController.SelectedMissionMode == 1)
 			{
-				land = UIController.SelectedLevel;
+				levelNumber = UIController.SelectedLevel;
 			}
 			else if (UIController.SelectedMissionMode == 2)
 			{
-				land = 11 + UIController.SelectedLevel;
+				levelNumber = 11 + UIController.SelectedLevel;
 			}
 			else if (UIController.SelectedMissionMode == 3)
 			{
-				land = 22 + UIController.SelectedLevel;
+				levelNumber = 22 + UIController.SelectedLevel;
 			}
 			
-			LevelList[land - 1].SetActive(true);
+			LevelList[levelNumber - 1].SetActive(true);
 		}
 	}
 }

@@ -51,8 +51,8 @@ public class PlayerController : MonoBehaviour {
             {
                 if (coll.gameObject.tag.Equals("Hurdles"))
                 {
-                    float value = GetComponent<HealthManager>().SetHeath(coll);
-                    if (value <= 0)
+                    float healthLeft = GetComponent<HealthManager>().SetHeath(coll);
+                    if (healthLeft <= 0)
                     {
 
                         GameOver();
@@ -66,8 +66,8 @@ public class PlayerController : MonoBehaviour {
             if (coll.gameObject.tag.Equals("Hurdles"))
             {
 
-                float value =  GetComponent<HealthManager>().SetHeath(coll);
-                if (value <= 0)
+                float healthLeft =  GetComponent<HealthManager>().SetHeath(coll);
+                if (healthLeft <= 0)
                 {
 
                     // A race crash reports position 0 and 0 cash, with the crashed flag set.

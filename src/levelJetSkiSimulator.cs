@@ -19,22 +19,22 @@ public class levelJetSkiSimulator : MonoBehaviour {
     public bool isRaceLevel = false;
     public float TimeTocomplete = 60;
     public int reward = 50;
-    RHC_HovercraftController intanceRHC;
+    RHC_HovercraftController hovercraft;
 
     // Use this for initialization
     void Start () {
         if (FindObjectOfType<RHC_HovercraftController>())
         {
-            intanceRHC = FindObjectOfType<RHC_HovercraftController>();
+            hovercraft = FindObjectOfType<RHC_HovercraftController>();
             // The hover height is applied once, at Start.
-            intanceRHC.stableHeight = vehicle_height;
+            hovercraft.stableHeight = vehicle_height;
         }
 		ui_manager = FindObjectOfType<UIManager> ();
 		
 	}
     void update()
     {
-        intanceRHC.stableHeight = vehicle_height;
+        hovercraft.stableHeight = vehicle_height;
     }
 	/// <summary>
 	/// Awake runs before OnEnable on the same object, so levelmanager is ready when OnEnable uses
