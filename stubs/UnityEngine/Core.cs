@@ -79,11 +79,6 @@ namespace UnityEngine
             touches = frameTouches ?? new Touch[0];
             keysUp = frameKeysUp;
         }
-        internal static void DestroyScene()
-        {
-            foreach (GameObject root in Host.objects.Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToList())
-                Host.DestroyNow(root);
-        }
 
         internal static void Clear() { SetFrame(null); }
     }
