@@ -9,6 +9,12 @@ public class levelLimoSimulator_FreeMode : MonoBehaviour
     public float TimeTocomplete = 60;
     public int reward = 50;
     public float reachDistance = 5f;
+    PlayerController player;
+
+    void Start()
+    {
+        player = FindObjectOfType<PlayerController>();
+    }
 
     /// <summary>
     /// The player driving in while no mission runs is offered this one.
@@ -17,7 +23,7 @@ public class levelLimoSimulator_FreeMode : MonoBehaviour
     {
         if (coll.gameObject.tag.Equals("Player") && FreeModeLevelSelection.instance.currentLevel == null)
         {
-            FindObjectOfType<PlayerController>().DisablePlayerControls();
+            player.DisablePlayerControls();
             FreeModeLevelSelection.instance.DisplayFreeModeSelection(this, false);
         }
     }
@@ -26,7 +32,7 @@ public class levelLimoSimulator_FreeMode : MonoBehaviour
     {
         if (FreeModeLevelSelection.instance.currentLevel == this)
         {
-            if (Vector3.Distance(FindObjectOfType<PlayerController>().transform.position, destination.position) <= reachDistance)
+            if (Vector3.Distance(player.transform.position, destination.position) <= reachDistance)
             {
                 FreeModeLevelSelection.instance.MissionComplete();
             }
